@@ -478,9 +478,12 @@ public class AudioManager : MonoBehaviour
 
     public void CycleMusic1()
     {
-        GameMusicPlayer.clip = music1;
-        GameMusicPlayer.gameObject.GetComponent<AudioSource>().Play();
-
+        // Silent while sound or music is switched off, like the effects and the round's music.
+        if (audioEnabled && musicEnabled)
+        {
+            GameMusicPlayer.clip = music1;
+            GameMusicPlayer.gameObject.GetComponent<AudioSource>().Play();
+        }
     }
 
     // Update is called once per frame

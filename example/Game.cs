@@ -316,7 +316,7 @@ public class Game
 		Frame();
 	}
 
-	/// <summary>Runs one typed line: click NAME, touch, back or wait SECONDS.</summary>
+	/// <summary>Runs one typed line: click NAME, touch, back, hit or wait SECONDS.</summary>
 	public void Command(string line)
 	{
 		string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
@@ -334,13 +334,19 @@ public class Game
 		{
 			Back();
 		}
+		else if (command == "hit")
+		{
+			// What the player's collision script would flag when an enemy hits the planet.
+			Gameplay.collided = true;
+			Frame();
+		}
 		else if (command == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
 		{
 			Wait(seconds);
 		}
 		else
 		{
-			Console.WriteLine("commands: click NAME, touch, back, wait SECONDS");
+			Console.WriteLine("commands: click NAME, touch, back, hit, wait SECONDS");
 		}
 	}
 

@@ -394,6 +394,21 @@ public class JobTests : Launch
 		Assert.Equal(1.5f, game.background.transform.localScale.x);
 	}
 
+	static void PlayEachOnce(AudioManager audio)
+	{
+		audio.PlayBing();
+		audio.PlayBong();
+		audio.PlayEnemyExplode();
+		audio.PlaySuckedIn();
+		audio.PlayShrinkPop();
+		audio.PlayWhoosh();
+		audio.PlayReverse();
+		audio.PlayFail();
+		audio.PlayExpand();
+		audio.PlayContract();
+		audio.CycleMusic1();
+	}
+
 	[Fact]
 	public void SoundEffects_EachPlaysOnItsSource_NoneWhileOff()
 	{
@@ -403,41 +418,21 @@ public class JobTests : Launch
 		audio.PlayBing();
 		audio.PlayBing();
 		Assert.True(audio.BingPlayer1.isPlaying && audio.BingPlayer2.isPlaying && !audio.BingPlayer3.isPlaying);
-		audio.PlayBing();
-		audio.PlayBong();
-		audio.PlayEnemyExplode();
-		audio.PlaySuckedIn();
-		audio.PlayShrinkPop();
-		audio.PlayWhoosh();
-		audio.PlayReverse();
-		audio.PlayFail();
-		audio.PlayExpand();
-		audio.CycleMusic1();
+		PlayEachOnce(audio);
 		Assert.Equal(3, Said("sound: bing"));
 		Assert.True(audio.BingPlayer3.isPlaying && audio.BongPlayer1.isPlaying && audio.EnemyExplodePlayer01.isPlaying && audio.SuckedInPlayer01.isPlaying);
 		Assert.Equal(1, Said("sound: enemyExplode"));
-		foreach (string clip in new[] { "bong", "suckedIn", "shrinkPop", "whoosh", "reverse", "fail", "expand", "music1" })
+		foreach (string clip in new[] { "bong", "suckedIn", "shrinkPop", "whoosh", "reverse", "fail", "expand", "contract", "music1" })
 		{
 			Assert.Equal(1, Said("sound: " + clip));
 		}
-		audio.PlayContract();
 		Assert.Equal(audio.contract, audio.ExpandContractPlayer.clip);
 
 		audio.ChangeAudioState();
 		audio.ChangeMusicState();
 		Assert.False(audio.BingPlayer3.isPlaying || audio.ExpandContractPlayer.isPlaying || audio.GameMusicPlayer.isPlaying);
 		Forget();
-		audio.PlayBing();
-		audio.PlayBong();
-		audio.PlayEnemyExplode();
-		audio.PlaySuckedIn();
-		audio.PlayShrinkPop();
-		audio.PlayWhoosh();
-		audio.PlayReverse();
-		audio.PlayFail();
-		audio.PlayExpand();
-		audio.PlayContract();
-		audio.CycleMusic1();
+		PlayEachOnce(audio);
 		Assert.Equal(0, Said("sound:"));
 	}
 

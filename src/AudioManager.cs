@@ -482,7 +482,7 @@ public class AudioManager : MonoBehaviour
         if (audioEnabled && musicEnabled)
         {
             GameMusicPlayer.clip = music1;
-            GameMusicPlayer.gameObject.GetComponent<AudioSource>().Play();
+            GameMusicPlayer.Play();
         }
     }
 

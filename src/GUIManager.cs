@@ -121,8 +121,8 @@ public class GUIManager : MonoBehaviour
                         StartGame();
                     }
                     Gameplay.goButtonActivated = true;
-                    // A banner is created each time this path runs without the purchase; bannerId
-                    // keeps only the newest id.
+                    // A banner is created each time this path runs without the purchase; ShowAds
+                    // removes the one before, as bannerId keeps only the newest id.
                     if (!UM_InAppPurchaseManager.Client.IsProductPurchased("removeads"))
                     {
                         ShowAds();
@@ -281,6 +281,7 @@ public class GUIManager : MonoBehaviour
 
     void ShowAds()
     {
+        HideAds();
         bannerId = UM_AdManager.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
     }
 

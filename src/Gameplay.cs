@@ -377,8 +377,7 @@ public class Gameplay : MonoBehaviour {
 					enemySpawnTimer01 = -1f;
 				}
 				
-				// Score 5 matches this tier and the next, so two enemies spawn in that frame.
-				if (playerScore > 0 && playerScore <= 5) {
+				if (playerScore > 0 && playerScore < 5) {
 					Instantiate(enemiesToSpawn [0], spawnLocation.transform.position, Quaternion.identity);
 					ChooseSpawn();
 					enemySpawnTimer01 = 0f;

@@ -14,6 +14,7 @@ public class InputManager : MonoBehaviour
 
     Vector3 tempPos;
     Transform button;
+    int buttonFinger;
 
     void Update()
     {
@@ -78,9 +79,10 @@ public class InputManager : MonoBehaviour
             if (touch.phase == TouchPhase.Began && touch.phase != TouchPhase.Canceled)
             {
                 hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), 0.1f, mask);
-                if (hit.collider != null && !GUIManager.disableTouch)
+                if (hit.collider != null && !GUIManager.disableTouch && !button)
                 {
                     ButtonPressed(hit.transform);
+                    buttonFinger = touch.fingerId;
                 }
             }
             else if (touch.phase == TouchPhase.Moved)
@@ -88,7 +90,7 @@ public class InputManager : MonoBehaviour
                 hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), 0.1f, mask);
                 if (hit.collider == null)
                 {
-                    if (button)
+                    if (button && touch.fingerId == buttonFinger)
                     {
                         ButtonReleased();
                     }
@@ -96,7 +98,7 @@ public class InputManager : MonoBehaviour
             }
             else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
-                if (button)
+                if (button && touch.fingerId == buttonFinger)
                 {
                     ButtonReleased();
                 }

@@ -56,6 +56,10 @@ public class Instruct : MonoBehaviour {
 			hasTouched = false;
 			goButton.SetActive(false);
 			touchedTimer = 0f;
+			particle01 = false;
+			particle02 = false;
+			instructTouch.SetActive(true);
+			instructText.text = "touch to move planet";
 			resetTouch = false;
 		}
 		

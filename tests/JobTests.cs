@@ -129,6 +129,7 @@ public class JobTests : Launch
 		game.Click("MainPlayButton");
 		game.Wait(1.5f);
 		Assert.True(Gameplay.gameOn);
+		game.audio.CycleMusic1();
 		Assert.False(game.audio.GameMusicPlayer.isPlaying);
 		Assert.Equal(0, Said("sound: music1"));
 	}
@@ -232,6 +233,14 @@ public class JobTests : Launch
 		Assert.True(Gameplay.gameOn);
 		Assert.Equal(0, Gameplay.playerScore);
 		Assert.False(Shows("GoButton"));
+
+		// A replay pressed as soon as it shows, while the banner is still up, takes that banner away.
+		game.Wait(1);
+		Gameplay.collided = true;
+		game.Wait(1.04f);
+		Assert.Equal(0, Said("ads: banner 2 removed"));
+		game.Click("GoButton");
+		Assert.Equal(1, Said("ads: banner 2 removed"));
 	}
 
 	[Fact]

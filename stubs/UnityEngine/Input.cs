@@ -21,6 +21,7 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
+        public int fingerId;
     }
 
     // What the host delivers for one frame; the frame loop clears it when the frame is over.

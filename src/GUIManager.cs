@@ -73,7 +73,7 @@ public class GUIManager : MonoBehaviour
 
         disableTouch = true;
 
-        SA.Pattern.Singleton<UM_GameServiceManager>.instance.Connect();
+        UM_GameServiceManager.instance.Connect();
 
         // On the first launch the cross-promotion panel is skipped and the main menu shown
         // directly; later launches show the panel first.
@@ -378,12 +378,12 @@ public class GUIManager : MonoBehaviour
 
     public void LeaderBoards()
     {
-        SA.Pattern.Singleton<UM_GameServiceManager>.Instance.ShowLeaderBoardsUI();
+        UM_GameServiceManager.Instance.ShowLeaderBoardsUI();
     }
 
     public void Achievements()
     {
-        SA.Pattern.Singleton<UM_GameServiceManager>.instance.ShowAchievementsUI();
+        UM_GameServiceManager.instance.ShowAchievementsUI();
     }
 
     public void mainmenuON()

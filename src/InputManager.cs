@@ -12,7 +12,7 @@ public class InputManager : MonoBehaviour
     RaycastHit2D hit;
     Vector3 inputPos;
 
-    Vector3 tempPos;
+    Vector3 tempScale;
     Transform button;
     int buttonFinger;
 
@@ -118,21 +118,21 @@ public class InputManager : MonoBehaviour
 
         button = b.transform;
 
-        tempPos = button.localScale;
+        tempScale = button.localScale;
         // Grows by 0.015 on each axis; ButtonReleased subtracts the same amount, so a press and
         // its release must always pair up.
-        tempPos.x += 0.015f;
-        tempPos.y += 0.015f;
-        button.localScale = tempPos;
+        tempScale.x += 0.015f;
+        tempScale.y += 0.015f;
+        button.localScale = tempScale;
 
     }
 
     void ButtonReleased()
     {
-        tempPos = button.localScale;
-        tempPos.x -= 0.015f;
-        tempPos.y -= 0.015f;
-        button.localScale = tempPos;
+        tempScale = button.localScale;
+        tempScale.x -= 0.015f;
+        tempScale.y -= 0.015f;
+        button.localScale = tempScale;
 
         // The GameObject name is the command key matched by GUIManager.ButtonPressed, so renaming
         // a button changes what it does.

@@ -238,10 +238,9 @@ public class GUIManager : MonoBehaviour
 
 
             case "TweetScore":
-                string message = SaveManager.bestScore.ToString();
                 // The whole message is URL-escaped so spaces, '#' and '@' survive inside the query
                 // string.
-                Application.OpenURL("http://twitter.com/intent/tweet?text=" + WWW.EscapeURL("My best orbt score is " + message + ". A #free game by @cysanex for #Android https://play.google.com/store/apps/details?id=com.LORSADEX.orbt"));
+                Application.OpenURL("http://twitter.com/intent/tweet?text=" + WWW.EscapeURL("My best orbt score is " + SaveManager.bestScore + ". A #free game by @cysanex for #Android https://play.google.com/store/apps/details?id=com.LORSADEX.orbt"));
 
                 break;
             case "Website":

@@ -578,9 +578,8 @@ public class Gameplay : MonoBehaviour {
 			SaveManager.SaveData();
 		}
 		
-		var leaderboardId = "Highest Scores";
 		// The stored best score is submitted every round, not only when it improves.
-		UM_GameServiceManager.Instance.SubmitScore(leaderboardId, SaveManager.bestScore);
+		UM_GameServiceManager.Instance.SubmitScore("Highest Scores", SaveManager.bestScore);
 		
 		SaveManager.gamesPlayed += 1;
 		SaveManager.SaveData();
@@ -664,106 +663,91 @@ public class Gameplay : MonoBehaviour {
 	/// </summary>
 	public void AchievementCheck() {
 		if(playerScore >= 5 && !achieveCheck01) {
-			var achievement_id = "5 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("5 Points!");
 			
 			achieveCheck01 = true;
 		}
 		
 		if(playerScore >= 10 && !achieveCheck02) {
-			var achievement_id = "10 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("10 Points!");
 			
 			achieveCheck02 = true;
 		}
 				
 		if(playerScore >= 15 && !achieveCheck03) {
-			var achievement_id = "15 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("15 Points!");
 			
 			achieveCheck03 = true;
 		}
 		
 		if(playerScore >= 20 && !achieveCheck04) {
-			var achievement_id = "20 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("20 Points!");
 			
 			achieveCheck04 = true;
 		}
 		
 		if(playerScore >= 25 && !achieveCheck05) {
-			var achievement_id = "25 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("25 Points!");
 			
 			achieveCheck05 = true;
 		}
 		
 		if(playerScore >= 30 && !achieveCheck06) {
-			var achievement_id = "30 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("30 Points!");
 			
 			achieveCheck06 = true;
 		}
 		
 		if(playerScore >= 35 && !achieveCheck07) {
-			var achievement_id = "35 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("35 Points!");
 			
 			achieveCheck07 = true;
 		}
 		
 		if(playerScore >= 40 && !achieveCheck08) {
-			var achievement_id = "40 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("40 Points!");
 			
 			achieveCheck08 = true;
 		}
 		
 		if(playerScore >= 45 && !achieveCheck09) {
-			var achievement_id = "45 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("45 Points!");
 			
 			achieveCheck09 = true;
 		}
 		
 		if(playerScore >= 50 && !achieveCheck10) {
-			var achievement_id = "50 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("50 Points!");
 			
 			achieveCheck10 = true;
 		}
 		
 		if(playerScore >= 55 && !achieveCheck11) {
-			var achievement_id = "55 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("55 Points!");
 			
 			achieveCheck11 = true;
 		}
 		
 		if(playerScore >= 60 && !achieveCheck12) {
-			var achievement_id = "60 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("60 Points!");
 			
 			achieveCheck12 = true;
 		}
 		
 		if(playerScore >= 65 && !achieveCheck13) {
-			var achievement_id = "65 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("65 Points!");
 			
 			achieveCheck13 = true;
 		}
 		
 		if(playerScore >= 70 && !achieveCheck14) {
-			var achievement_id = "70 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("70 Points!");
 			
 			achieveCheck14 = true;
 		}
 		
 		if(playerScore >= 75 && !achieveCheck15) {
-			var achievement_id = "75 Points!";
-			UM_GameServiceManager.instance.UnlockAchievement(achievement_id);
+			UM_GameServiceManager.instance.UnlockAchievement("75 Points!");
 			
 			achieveCheck15 = true;
 		}

@@ -17,8 +17,7 @@ public class GUIManager : MonoBehaviour
     public GameObject googlePlus;
 
     /// <summary>
-    /// Set false before this script's own Update picks up a request flag, these statics stay set
-    /// across scenes because they are static.
+    /// No script here reads or changes it; like the other statics, it keeps its value across scenes.
     /// </summary>
     public static bool ableToMove = true;
 

@@ -512,8 +512,7 @@ public class Gameplay : MonoBehaviour {
 			timedButtons1 = false;
 			timedButtons = 0f;
 			
-			// Setting collided triggers RoundEnd on this frame's next Update if the round is still
-			// running.
+			// Setting collided triggers RoundEnd on the next Update if the round is still running.
 			collided = true;
 				
 			highScoreVisible.gameObject.SetActive (false);

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One short test a job of JOBS.md, through the example's scene and its commands.</summary>
+/// <summary>A short test for each thing the game offers, through the example's scene and its commands.</summary>
 public class JobTests : Launch
 {
 	[Fact]

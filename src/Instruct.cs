@@ -54,12 +54,9 @@ public class Instruct : MonoBehaviour {
 		
 		if (resetTouch) {
 			hasTouched = false;
-			goButton.SetActive(false);
 			touchedTimer = 0f;
-			particle01 = false;
-			particle02 = false;
-			instructTouch.SetActive(true);
-			instructText.text = "touch to move planet";
+			// Back to the hint, the text, the hidden Go button and both particle flags as Start set them.
+			Start();
 			resetTouch = false;
 		}
 		
